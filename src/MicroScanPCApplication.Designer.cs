@@ -312,7 +312,7 @@ namespace DortaTro.MicroscanPCApplication
         private byte[] convertStringToByteArray(string input)
         {
             ASCIIEncoding asciiEncoding = new ASCIIEncoding();
-            return asciiEncoding.GetBytes(input);
+            return asciiEncoding.GetBytes(input + "\0");
         }
 
         /// <summary>
