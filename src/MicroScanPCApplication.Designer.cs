@@ -506,9 +506,9 @@ namespace DortaTro.MicroscanPCApplication
                     string errStr;
                     errStr = Errorhandler.GetErrornames(m_RetCode);
                     SetProgressbarvalue(0, pbFirmWareUpdate);
-                    SetMicroScanPCApplicationText("", lblStatus, false, true, false);
-                    SetMicroScanPCApplicationText(m_ResourceManager.GetString("MCP_16"), this, false, true, false);
-                    SetMicroScanPCApplicationText(errStr, txtMicroScanDetails, false, true, false);
+                    SetMicroScanPCApplicationText("", lblStatus, true, true, false);
+                    SetMicroScanPCApplicationText(m_ResourceManager.GetString("MCP_16"), this, true, true, false);
+                    SetMicroScanPCApplicationText(errStr, txtMicroScanDetails, true, true, false);
                     btnOK.Tag = m_ResourceManager.GetString("MCP_16");
                 }
             }
