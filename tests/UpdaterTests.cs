@@ -8,7 +8,6 @@ using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
-using DortaTro.MicroscanPCApplication;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -23,14 +22,13 @@ namespace DortaTro.MicroscanPCApplication.Tests
         static readonly string[] Records = { "S10B10005BA93C9DB0CFF93F50", "S10B1010BF8B4530D8D246DD48", "S10B1020C4EA21BB365BBEEA01", "S208012000AA550102D4" };
 
         readonly string m_Devices = Path.Combine(Path.GetTempPath(), "updater-" + Guid.NewGuid().ToString("N"));
+        readonly List<Process> m_Programs = new List<Process>();
 
         public UpdaterTests()
         {
             Directory.CreateDirectory(m_Devices);
             Environment.SetEnvironmentVariable("STUB_DEVICES", m_Devices);
         }
-
-        readonly List<Process> m_Programs = new List<Process>();
 
         public void Dispose()
         {
@@ -82,16 +80,16 @@ namespace DortaTro.MicroscanPCApplication.Tests
             }
         }
 
-        static string WaitForWindow(Process program, string name)
+        static string WaitForWindow(string name)
         {
             string id = "";
             WaitFor(() => (id = Xdotool("search --onlyvisible --name \"^" + name + "$\"").Split('\n')[0]) != "", "a window named " + name);
             return id;
         }
 
-        static void Click(Process program, string name)
+        static void Click(string name)
         {
-            Xdotool("mousemove --window " + WaitForWindow(program, name) + " 10 10 click 1");
+            Xdotool("mousemove --window " + WaitForWindow(name) + " 10 10 click 1");
         }
 
         static int ExitCode(Process program)
@@ -108,11 +106,11 @@ namespace DortaTro.MicroscanPCApplication.Tests
             if (otherDeviceListed)
                 Attach(OtherDevice);
             var program = Start(otherDeviceListed ? m_Devices : null, WriteS19("fw.s19", Records));
-            WaitForWindow(program, "Waiting for device - currently disconnected.");
-            Click(program, "OK");
+            WaitForWindow("Waiting for device - currently disconnected.");
+            Click("OK");
             Thread.Sleep(1000);
-            Assert.Equal("Connect Device", Xdotool("getwindowname " + WaitForWindow(program, "Connect Device")));
-            Click(program, "Cancel");
+            WaitForWindow("Connect Device");
+            Click("Cancel");
             Assert.Equal(1, ExitCode(program));
             Assert.Empty(Directory.GetFiles(m_Devices, "COM*"));
         }
@@ -121,8 +119,8 @@ namespace DortaTro.MicroscanPCApplication.Tests
         public void WithNoArgumentItShowsTheErrorAndCloses()
         {
             var program = Start(m_Devices);
-            WaitForWindow(program, "Firmware Update");
-            Click(program, "OK");
+            WaitForWindow("Firmware Update");
+            Click("OK");
             Assert.Equal(0, ExitCode(program));
         }
 
@@ -134,10 +132,10 @@ namespace DortaTro.MicroscanPCApplication.Tests
         {
             Attach(OtherDevice, deviceID + "\tUSB Serial Device (" + port + ")");
             var program = Start(m_Devices, WriteS19(fileName, Records));
-            WaitForWindow(program, "Update Complete");
+            WaitForWindow("Update Complete");
             Assert.Equal(new[] { header, "1000 5BA93C9DB0CFF93F", "1010 BF8B4530D8D246DD", "1020 C4EA21BB365BBEEA", "012000 AA550102" },
                 File.ReadAllLines(Path.Combine(m_Devices, port)));
-            Click(program, "OK");
+            Click("OK");
             Assert.Equal(0, ExitCode(program));
         }
 
@@ -146,8 +144,8 @@ namespace DortaTro.MicroscanPCApplication.Tests
         {
             Attach(Microscan + "\tUSB Serial Device (COM3)");
             var program = Start(m_Devices, WriteS19("fw.s19", Records[0].Substring(0, Records[0].Length - 1) + "B"));
-            WaitForWindow(program, "Update Failed");
-            Click(program, "Cancel");
+            WaitForWindow("Update Failed");
+            Click("Cancel");
             Assert.Equal(3, ExitCode(program));
         }
 
