@@ -16,6 +16,9 @@ typedef int (*TWindowUpdate)(int *count, const char *promptString, const char *f
 
 static FILE *device;
 
+/* Bytes of address in S0 to S9; S4 is reserved. */
+static const int addressBytes[10] = { 2, 2, 3, 4, 0, 2, 3, 4, 3, 2 };
+
 int CloseMicroScan(void)
 {
     if (device != NULL)
@@ -48,7 +51,6 @@ static int HexByte(const char *text)
 /* Checks one line; returns 0, 2 (not an S-record) or 3 (wrong checksum). */
 static int CheckRecord(const char *line, int isChkCRC)
 {
-    static const int addressBytes[10] = { 2, 2, 3, 4, 0, 2, 3, 4, 3, 2 };
     size_t length = strlen(line);
     int type, count, sum = 0;
 
@@ -93,7 +95,7 @@ int WriteS19FileForDifferentProducts(const char *localFilePath, unsigned char fi
     for (int done = 1; result == 0 && done <= total; done++)
     {
         const char *line = lines[done - 1];
-        int type = line[1] - '0', addressDigits = (type + 1) * 2;
+        int type = line[1] - '0', addressDigits = addressBytes[type] * 2;
         int dataDigits = (int)strlen(line) - 4 - addressDigits - 2;
         int percent = done * 100 / total;
 

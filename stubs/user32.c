@@ -15,15 +15,11 @@ static intptr_t lastHandle;
 
 void *RegisterDeviceNotification(void *recipient, const void *notificationFilter, int flags)
 {
-    int32_t deviceType;
+    int32_t deviceType = 0;
 
-    if (recipient == NULL || notificationFilter == NULL)
-    {
-        errno = ERROR_INVALID_DATA;
-        return NULL;
-    }
-    memcpy(&deviceType, (const char *)notificationFilter + 4, sizeof deviceType);
-    if (deviceType != DBT_DEVTYP_DEVICEINTERFACE)
+    if (notificationFilter != NULL)
+        memcpy(&deviceType, (const char *)notificationFilter + 4, sizeof deviceType);
+    if (recipient == NULL || deviceType != DBT_DEVTYP_DEVICEINTERFACE)
     {
         errno = ERROR_INVALID_DATA;
         return NULL;
