@@ -173,6 +173,13 @@ namespace DortaTro.MicroscanPCApplication.Tests
                 return (string)Invoke((Func<string>)(() => control == "title" ? Text : Controls.Find(control, true)[0].Text));
             }
 
+            // Windows sends no arrival while a device check still runs: that check would abort the next one.
+            public void WaitForDeviceCheck()
+            {
+                var check = typeof(MicroScanPCApplication).GetField("microScanDeviceConnected", BindingFlags.NonPublic | BindingFlags.Instance);
+                WaitFor(() => !((Thread)check.GetValue(this)).IsAlive, "the device check to end");
+            }
+
             public void UseFile(string path)
             {
                 typeof(MicroScanPCApplication).GetField("S19Filename", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(this, Encoding.ASCII.GetBytes(path + "\0"));
@@ -194,7 +201,7 @@ namespace DortaTro.MicroscanPCApplication.Tests
             Assert.True(shown.WaitOne(30000), "the form did not open");
             try
             {
-                WaitFor(() => form.Read("lblStatus") == "Waiting for device - currently disconnected.", "the waiting texts");
+                form.WaitForDeviceCheck();
                 job(form);
             }
             finally
@@ -245,6 +252,7 @@ namespace DortaTro.MicroscanPCApplication.Tests
                 WaitFor(() => form.Read("lblStatus") == "Waiting for device - currently disconnected.", "the waiting texts");
                 Assert.Equal("Connect Device", form.Read("title"));
                 Assert.Equal("OK", form.Invoke((Func<object>)(() => form.Controls.Find("btnOK", true)[0].Tag)));
+                form.WaitForDeviceCheck();
 
                 form.DeviceChange(RemoveComplete, MicroscanInterface);
                 form.DeviceChange(Arrival, MicroscanInterface);
