@@ -14,7 +14,11 @@ namespace DortaTro.MicroscanPCApplication
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            Application.Run(new MicroScanPCApplication());
+            MicroScanPCApplication form = new MicroScanPCApplication();
+            // Mono raises Load before the form's own handle is recorded as created, so the device check that Load
+            // starts could find InvokeRequired false and recurse in SetMicroScanPCApplicationText: create it first.
+            IntPtr handle = form.Handle;
+            Application.Run(form);
             return MicroScanPCApplication.m_RetCode;
         }
     }

@@ -149,7 +149,7 @@ namespace DortaTro.MicroscanPCApplication.Tests
             Assert.Equal(3, ExitCode(program));
         }
 
-        // The form in this process, as Program runs it, with WM_DEVICECHANGE sent as Windows would.
+        // The form in this process, made and run as Program does, with WM_DEVICECHANGE sent as Windows would.
         class Harness : MicroScanPCApplication
         {
             public void DeviceChange(int change, string devicePath)
@@ -173,11 +173,15 @@ namespace DortaTro.MicroscanPCApplication.Tests
                 return (string)Invoke((Func<string>)(() => control == "title" ? Text : Controls.Find(control, true)[0].Text));
             }
 
-            // Windows sends no arrival while a device check still runs: that check would abort the next one.
-            public void WaitForDeviceCheck()
+            // Windows sends no arrival while a device check still runs (that check would abort the next one),
+            // and the form is closed once its device check and update have ended.
+            public void WaitForThreads()
             {
-                var check = typeof(MicroScanPCApplication).GetField("microScanDeviceConnected", BindingFlags.NonPublic | BindingFlags.Instance);
-                WaitFor(() => !((Thread)check.GetValue(this)).IsAlive, "the device check to end");
+                foreach (string thread in new[] { "microScanDeviceConnected", "writeS19FiletoDevice" })
+                {
+                    var field = typeof(MicroScanPCApplication).GetField(thread, BindingFlags.NonPublic | BindingFlags.Instance);
+                    WaitFor(() => !(((Thread)field.GetValue(this))?.IsAlive ?? false), thread + " to end");
+                }
             }
 
             public void UseFile(string path)
@@ -193,6 +197,7 @@ namespace DortaTro.MicroscanPCApplication.Tests
             var ui = new Thread(() =>
             {
                 form = new Harness();
+                IntPtr handle = form.Handle;
                 form.Shown += (sender, e) => shown.Set();
                 Application.Run(form);
             });
@@ -201,11 +206,12 @@ namespace DortaTro.MicroscanPCApplication.Tests
             Assert.True(shown.WaitOne(30000), "the form did not open");
             try
             {
-                form.WaitForDeviceCheck();
+                form.WaitForThreads();
                 job(form);
             }
             finally
             {
+                form.WaitForThreads();
                 form.Invoke((MethodInvoker)(() => { form.Hide(); form.Close(); }));
                 ui.Join();
             }
@@ -252,7 +258,7 @@ namespace DortaTro.MicroscanPCApplication.Tests
                 WaitFor(() => form.Read("lblStatus") == "Waiting for device - currently disconnected.", "the waiting texts");
                 Assert.Equal("Connect Device", form.Read("title"));
                 Assert.Equal("OK", form.Invoke((Func<object>)(() => form.Controls.Find("btnOK", true)[0].Tag)));
-                form.WaitForDeviceCheck();
+                form.WaitForThreads();
 
                 form.DeviceChange(RemoveComplete, MicroscanInterface);
                 form.DeviceChange(Arrival, MicroscanInterface);
