@@ -163,6 +163,7 @@ namespace DortaTro.MicroscanPCApplication
             Marshal.StructureToPtr(DevBroadcastDeviceInterface, DevBroadcastDeviceInterfaceBuffer, true);
 
             var handle = MICROSCANDetector.RegisterDeviceNotification(this.Handle, DevBroadcastDeviceInterfaceBuffer, 0);
+            Marshal.FreeHGlobal(DevBroadcastDeviceInterfaceBuffer);
             if (handle == IntPtr.Zero)
             {
                 MessageBox.Show(this, MICROSCANDetector.GetLastError().ToString(), m_ResourceManager.GetString("MCP_18"), MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -237,8 +238,8 @@ namespace DortaTro.MicroscanPCApplication
             {
                 writeS19FiletoDevice = new Thread(new ThreadStart(WriteS19FiletoDevice));
                 writeS19FiletoDevice.IsBackground = true;
-                writeS19FiletoDevice.Start();
                 writeS19FiletoDevice.CurrentUICulture = m_Culture;
+                writeS19FiletoDevice.Start();
             }
             else if (btnOK.Tag.ToString() == m_ResourceManager.GetString("MCP_15"))
             {
@@ -311,8 +312,7 @@ namespace DortaTro.MicroscanPCApplication
 
         private byte[] convertStringToByteArray(string input)
         {
-            ASCIIEncoding asciiEncoding = new ASCIIEncoding();
-            return asciiEncoding.GetBytes(input + "\0");
+            return Encoding.Default.GetBytes(input + "\0");
         }
 
         /// <summary>
@@ -342,10 +342,7 @@ namespace DortaTro.MicroscanPCApplication
                 {
                     if (pnpDeviceID.StartsWith(@"USB\VID_0F3F&PID_F014\") || pnpDeviceID.StartsWith(@"USB\VID_0F3F&PID_F026\"))
                     {
-                        if (pnpDeviceID.StartsWith(@"USB\VID_0F3F&PID_F026\"))
-                        {
-                            m_DeviceNumber = 1;
-                        }
+                        m_DeviceNumber = pnpDeviceID.StartsWith(@"USB\VID_0F3F&PID_F026\") ? 1 : 0;
                         portName = device["Name"] as string;
                         m_RetCode = 0;
                         break;
@@ -449,9 +446,10 @@ namespace DortaTro.MicroscanPCApplication
         {
             m_RetCode = -1;
             bool isConnected = false;
+            int attempts = 0;
             if (!m_UnitConnected)
             {
-                while (!(isConnected))
+                while (!(isConnected) && attempts++ < 20)
                 {
                     m_RetCode = OpenMicroScan(m_PortNum);
                     if (m_RetCode == 0)
@@ -459,6 +457,7 @@ namespace DortaTro.MicroscanPCApplication
                         isConnected = true;
                         break;
                     }
+                    Thread.Sleep(250);
                 }
 
                 if (m_RetCode == 0)

@@ -128,6 +128,7 @@ namespace DortaTro.MicroscanPCApplication.Tests
         [InlineData(Microscan, "COM3", "fw.s19", "original=1 type=0")]
         [InlineData(MXL4, "COM12", "fw.s19", "original=0 type=0")]
         [InlineData(Microscan, "COM3", "Test.s19", "original=1 type=1")]
+        [InlineData(Microscan, "COM3", "Prüfung.s19", "original=1 type=0")]
         public void ItWritesTheFileToTheListedDevice(string deviceID, string port, string fileName, string header)
         {
             Attach(OtherDevice, deviceID + "\tUSB Serial Device (" + port + ")");
@@ -266,6 +267,26 @@ namespace DortaTro.MicroscanPCApplication.Tests
                 form.DeviceChange(RemoveComplete, MicroscanInterface);
                 WaitFor(() => form.Read("lblStatus") == "Waiting for device - currently disconnected.", "the waiting texts");
                 Assert.Equal("Connect Device", form.Read("title"));
+            });
+        }
+
+        [Fact]
+        public void APortThatDoesNotOpenIsGivenUpAndTheNextProductIsWrittenAsItself()
+        {
+            WithForm(form =>
+            {
+                Attach(MXL4 + "\tUSB Serial Device (COM12)");
+                Directory.CreateDirectory(Path.Combine(m_Devices, "COM12"));
+                form.DeviceChange(Arrival, MXL4Interface);
+                form.WaitForThreads();
+                Assert.Equal("Waiting for device - currently disconnected.", form.Read("lblStatus"));
+
+                form.DeviceChange(RemoveComplete, MXL4Interface);
+                form.UseFile(WriteS19("fw.s19", Records));
+                Attach(Microscan + "\tUSB Serial Device (COM3)");
+                form.DeviceChange(Arrival, MicroscanInterface);
+                WaitFor(() => form.Read("title") == "Update Complete", "the update to end");
+                Assert.Equal("original=1 type=0", File.ReadLines(Path.Combine(m_Devices, "COM3")).First());
             });
         }
 
