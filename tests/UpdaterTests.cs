@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
-using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -187,7 +186,8 @@ namespace DortaTro.MicroscanPCApplication.Tests
 
             public void UseFile(string path)
             {
-                typeof(MicroScanPCApplication).GetField("S19Filename", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(this, Encoding.ASCII.GetBytes(path + "\0"));
+                typeof(MicroScanPCApplication).GetField("S19Filename", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(this,
+                    typeof(MicroScanPCApplication).GetMethod("convertStringToByteArray", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(this, new object[] { path }));
             }
         }
 
