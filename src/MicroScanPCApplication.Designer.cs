@@ -21,7 +21,7 @@ namespace DortaTro.MicroscanPCApplication
         public static int m_RetCode = 0;
 
         public delegate void SetTextCallback(string text, Control ctl, bool isEnableCancel, bool isEnableOK, bool isOnlyText);
-        public delegate void SetTextCallback_Progresss(int value, ProgressBar ctl);
+        public delegate void SetProgressCallback(int value, ProgressBar ctl);
         public delegate bool TWindowUpdate(ref int count, string promptString, string fileString);
 
         #region Library Methods
@@ -46,7 +46,7 @@ namespace DortaTro.MicroscanPCApplication
         #region Global Vars
         private string m_MicroscanDevID = "VID_0F3F&PID_F014";
         private string m_MXL4DevID = "VID_0F3F&PID_F026";
-        private bool isTypeMicoscanOriginal = true;
+        private bool isTypeMicroscanOriginal = true;
         #endregion
 
         #region Local Vars
@@ -54,7 +54,7 @@ namespace DortaTro.MicroscanPCApplication
         char[] szVersionBuff = new char[256];
         char[] PromptString = new char[255];
         char[] FileString = new char[255];
-        byte[] readBufffer = new byte[80];
+        byte[] readBuffer = new byte[80];
         byte[] fileNameType = new byte[1];
 
         private Thread writeS19FiletoDevice = null;
@@ -75,8 +75,8 @@ namespace DortaTro.MicroscanPCApplication
         #region Local Methods
         protected override void WndProc(ref System.Windows.Forms.Message message)
         {
-            int wParam = (int)message.Msg;
-            if (537 == wParam)//WM_DEVICECHANGE
+            int msg = (int)message.Msg;
+            if (537 == msg)//WM_DEVICECHANGE
                 OnDeviceChange(ref message);
             base.WndProc(ref message);
         }
@@ -227,11 +227,11 @@ namespace DortaTro.MicroscanPCApplication
 
             if (m_DeviceNumber == 0)
             {
-                isTypeMicoscanOriginal = true;
+                isTypeMicroscanOriginal = true;
             }
             else if (1 == m_DeviceNumber)
             {
-                isTypeMicoscanOriginal = false;
+                isTypeMicroscanOriginal = false;
             }
 
             if (btnOK.Tag.ToString() == m_ResourceManager.GetString("MCP_21"))
@@ -296,7 +296,7 @@ namespace DortaTro.MicroscanPCApplication
             {
                 if (ctl.InvokeRequired)
                 {
-                    SetTextCallback_Progresss d = new SetTextCallback_Progresss(SetProgressbarvalue);
+                    SetProgressCallback d = new SetProgressCallback(SetProgressbarvalue);
                     this.Invoke(d, new object[] { value, ctl });
                 }
                 else
@@ -322,7 +322,7 @@ namespace DortaTro.MicroscanPCApplication
         /// <param name="deviceID"></param>
         public int GetPortNameByDriverId(ref int portNumber, ref string deviceID)
         {
-            int m_RetCode = 1;
+            int retCode = 1;
             ManagementScope scope = new ManagementScope(@"\\localhost\root\cimv2");
             scope.Connect();
 
@@ -344,7 +344,7 @@ namespace DortaTro.MicroscanPCApplication
                     {
                         m_DeviceNumber = pnpDeviceID.StartsWith(@"USB\VID_0F3F&PID_F026\") ? 1 : 0;
                         portName = device["Name"] as string;
-                        m_RetCode = 0;
+                        retCode = 0;
                         break;
                     }
                 }
@@ -372,7 +372,7 @@ namespace DortaTro.MicroscanPCApplication
                 }
             }
             searcher.Dispose();
-            return m_RetCode;
+            return retCode;
         }
 
         private void CheckMicroScanDeviceConnected()
@@ -384,8 +384,8 @@ namespace DortaTro.MicroscanPCApplication
 
         private void MicroScanDeviceConnected()
         {
-            string m_DeviceID = string.Empty;
-            m_RetCode = GetPortNameByDriverId(ref m_PortNum, ref m_DeviceID);
+            string deviceID = string.Empty;
+            m_RetCode = GetPortNameByDriverId(ref m_PortNum, ref deviceID);
 
             if (0 != m_PortNum)
             {
@@ -487,9 +487,9 @@ namespace DortaTro.MicroscanPCApplication
                                               m_ResourceManager.GetString("MCP_11")
                                               , txtMicroScanDetails, false, false, false);
 
-                TWindowUpdate myCallBackFunc = new TWindowUpdate(UpdateDialogCallback);
+                TWindowUpdate updateCallback = new TWindowUpdate(UpdateDialogCallback);
 
-                     m_RetCode = WriteS19FileForDifferentProducts(S19Filename, fileNameType[0], myCallBackFunc, true, isTypeMicoscanOriginal);
+                     m_RetCode = WriteS19FileForDifferentProducts(S19Filename, fileNameType[0], updateCallback, true, isTypeMicroscanOriginal);
 
                 if (m_RetCode == 0)
                 {
