@@ -10,14 +10,6 @@ namespace DortaTro.MicroscanPCApplication
     {
         public static readonly Guid GUID_DEVINTERFACE_HID = new Guid("4D1E55B2-F16F-11CF-88CB-001111000030");
 
-        [StructLayout(LayoutKind.Sequential)]
-        public struct DEV_BROADCAST_HDR
-        {
-            public int dbch_size;
-            public int dbch_devicetype;
-            public int dbch_reserved;
-        }
-
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
         public struct DEV_BROADCAST_DEVICEINTERFACE
         {

@@ -75,16 +75,13 @@ namespace DortaTro.MicroscanPCApplication
         #region Local Methods
         protected override void WndProc(ref System.Windows.Forms.Message message)
         {
-            int msg = (int)message.Msg;
-            if (537 == msg)//WM_DEVICECHANGE
+            if (537 == message.Msg)//WM_DEVICECHANGE
                 OnDeviceChange(ref message);
             base.WndProc(ref message);
         }
 
         private void OnDeviceChange(ref Message message)
         {
-            MICROSCANDetector.DEV_BROADCAST_HDR hdr;
-
             const int DBT_DEVICEARRIVAL = 0x8000;
             const int DBT_DEVICEREMOVECOMPLETE = 0x8004;
             const int DBT_DEVTYP_DEVICEINTERFACE = 5;
@@ -92,8 +89,6 @@ namespace DortaTro.MicroscanPCApplication
 
             if (DBT_DEVICEARRIVAL == wParam || DBT_DEVICEREMOVECOMPLETE == wParam)
             {
-                hdr = (MICROSCANDetector.DEV_BROADCAST_HDR)Marshal.PtrToStructure(message.LParam, typeof(MICROSCANDetector.DEV_BROADCAST_HDR));
-                int size = (int)Marshal.ReadInt32(message.LParam);
                 int typeOfChanged = Marshal.ReadInt32(message.LParam, 4);
                 if (DBT_DEVTYP_DEVICEINTERFACE == typeOfChanged)
                 {
@@ -502,8 +497,7 @@ namespace DortaTro.MicroscanPCApplication
                 }
                 else
                 {
-                    string errStr;
-                    errStr = Errorhandler.GetErrornames(m_RetCode);
+                    string errStr = Errorhandler.GetErrornames(m_RetCode);
                     SetProgressbarvalue(0, pbFirmWareUpdate);
                     SetMicroScanPCApplicationText("", lblStatus, true, true, false);
                     SetMicroScanPCApplicationText(m_ResourceManager.GetString("MCP_16"), this, true, true, false);
