@@ -512,14 +512,14 @@ namespace DortaTro.MicroscanPCApplication
             }
         }
 
-        public bool UpdateDialogCallback(ref int nCount, string PromptString, string FileString)
+        public bool UpdateDialogCallback(ref int count, string promptString, string fileString)
         {
-            if (null != FileString)
+            if (null != fileString)
             {
-                string[] filecountstr = FileString.Split(':');
+                string[] filecountstr = fileString.Split(':');
                 SetMicroScanPCApplicationText(filecountstr[1] + m_ResourceManager.GetString("MCP_17"), lblStatus, false, false, true);
             }
-            SetProgressbarvalue(nCount, pbFirmWareUpdate);
+            SetProgressbarvalue(count, pbFirmWareUpdate);
             return true;
         }
         #endregion
